@@ -56,6 +56,9 @@ namespace Final_Saber
         protected override void Initialize()
         {
             soundEffects[0] = Content.Load<SoundEffect>("TrooperShot");
+            // The Trooper constructor puts the player at the screen centre, so the size is set first.
+            screenWidth = graphics.PreferredBackBufferWidth;
+            screenHeight = graphics.PreferredBackBufferHeight;
 
             int closeness = 0, distance = 0;
             // The terrain offset and the closeness and distance values given to each Trooper

@@ -1,5 +1,6 @@
 using System.Linq;
 using Final_Saber;
+using Microsoft.Xna.Framework;
 using Xunit;
 
 [Collection("Game")]
@@ -23,5 +24,13 @@ public class StartTests
         Assert.Equal(8, game.droidList.Count);
         Assert.Single(game.trooperManager);
         Assert.Single(game.droidManager);
+    }
+
+    [Fact]
+    public void PlayerStartsAmongItsSquadOnTheFirstStart()
+    {
+        Vector2[] start = fixture.FirstStart;
+        Assert.Equal(new Vector2(800, 450), start[0]);
+        Assert.InRange(start.Skip(1).Min(trooper => Vector2.Distance(trooper, start[0])), 0, 300);
     }
 }
