@@ -606,7 +606,10 @@ namespace Final_Saber
                 //This checks if a particular droid has been targeted for more than 5 seconds straight, indication of lag, 
                 //Puts that particular trooper in the banned list.
                 if (mainGame.droidList[i].targetedFor > 5 * 60)
+                {
                     mainGame.droidList[i].bannedFrom.Add(mainGame.droidList[i].trooperTarget);
+                    mainGame.droidList[i].beenSince.Add(0);
+                }
                 //First we assess how many troopers are left alive.
                 //We remove them from the banned list if they have been in the banned list for too long,
                 //or if only one trooper is left alive.

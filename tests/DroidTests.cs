@@ -1,0 +1,57 @@
+using System.Linq;
+using Final_Saber;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+[Collection("Game")]
+public class DroidTests
+{
+    static readonly GameTime frame = new GameTime();
+    readonly TestGame game;
+    public DroidTests(GameFixture fixture) => game = fixture.Game;
+
+    /// <summary>
+    /// Lets the first droid's target count as held in range for over 300 updates, then runs the
+    /// manager and the droid once, in Game1.Update's order.
+    /// </summary>
+    int BanTheFirstDroidsTarget()
+    {
+        game.Restart();
+        Droid droid = game.droidList[0];
+        int target = droid.trooperTarget;
+        droid.targetedFor = 301;
+        game.droidManager[0].Update(frame);
+        droid.Update(frame);
+        Assert.Equal(new[] { target }, droid.bannedFrom);
+        return target;
+    }
+
+    [Fact]
+    public void ABannedTrooperIsNotChosenUntilTheBanIsLiftedAfter150Updates()
+    {
+        int banned = BanTheFirstDroidsTarget();
+        Droid droid = game.droidList[0];
+        for (int i = 0; i < 150; i++)
+        {
+            Assert.NotEqual(banned, droid.trooperTarget);
+            game.droidManager[0].Update(frame);
+            droid.Update(frame);
+        }
+        Assert.Contains(banned, droid.bannedFrom);
+        game.droidManager[0].Update(frame);
+        Assert.Empty(droid.bannedFrom);
+        Assert.Empty(droid.beenSince);
+    }
+
+    [Fact]
+    public void ABanIsLiftedAtOnceWhenOnlyOneTrooperIsAlive()
+    {
+        int banned = BanTheFirstDroidsTarget();
+        foreach (Trooper trooper in game.trooperList.Where((trooper, i) => i != banned))
+            trooper.alive = false;
+        game.droidManager[0].Update(frame);
+        Assert.Empty(game.droidList[0].bannedFrom);
+        game.droidList[0].Update(frame);
+        Assert.Equal(banned, game.droidList[0].trooperTarget);
+    }
+}
