@@ -78,6 +78,7 @@ namespace Final_Saber
                 //if the trooper isn't the player and they are alive
                 if (!mainGame.trooperList[i].playerControlled && mainGame.trooperList[i].alive)
                 {
+                    if (mainGame.trooperList[i].droidTarget != -1) firstContact = true;
                     // A trooper without cover, including one marked search, tries again on every
                     // update.
                     if (troopersAssignment[i] != TrooperAssignment.cover)
