@@ -54,4 +54,30 @@ public class DroidTests
         game.droidList[0].Update(frame);
         Assert.Equal(banned, game.droidList[0].trooperTarget);
     }
+
+    [Fact]
+    public void ADroidWalksToTheNearestLiveTrooperStopsWithin400AndFires()
+    {
+        game.Restart();
+        Droid droid = game.droidList[0];
+        Vector2 start = new Vector2(droid.droidLocation[0], droid.droidLocation[1]);
+        game.trooperList[5].trooperLocation = new float[] { start.X, start.Y + 1000 };
+        game.trooperList[5].alive = false;
+        game.trooperList[6].trooperLocation = new float[] { start.X, start.Y + 1500 };
+        game.Step();
+        Assert.Equal(6, droid.trooperTarget);
+        Assert.Equal(start.Y + 2, droid.droidLocation[1], 1);
+
+        Trooper target = game.trooperList[6];
+        droid.droidLocation = new float[] { target.trooperLocation[0], target.trooperLocation[1] - 250 };
+        float[] stop = (float[])droid.droidLocation.Clone();
+        bool fired = false;
+        for (int i = 0; i < 30 && !fired; i++)
+        {
+            game.Step();
+            fired = droid.listofShots.Count > 0;
+        }
+        Assert.True(fired);
+        Assert.Equal(stop, droid.droidLocation);
+    }
 }

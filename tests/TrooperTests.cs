@@ -40,4 +40,30 @@ public class TrooperTests
         game.trooperManager[0].Update(frame);
         Assert.NotEqual(cover, game.trooperManager[0].whichOne[1]);
     }
+
+    [Fact]
+    public void ASquadTrooperRunsToCoverFiresAtADroidInRangeAndFreesItsCoverWhenDead()
+    {
+        int cover = CoverTrooperOne();
+        Trooper trooper = game.trooperList[1];
+        Rectangle wall = game.terrain[0].wallRectangles[cover];
+        Vector2 coverPoint = new Vector2(wall.Center.X, wall.Bottom);
+        for (int i = 0; i < 200 && Vector2.Distance(Location(trooper), coverPoint) >= 50; i++)
+            game.Step();
+        Assert.InRange(Vector2.Distance(Location(trooper), coverPoint), 0, 50);
+
+        game.droidList[0].droidLocation = new float[] { coverPoint.X, coverPoint.Y - 1000 };
+        for (int i = 0; i < 100 && trooper.listofShots.Count == 0; i++)
+            game.Step();
+        Assert.Equal(0, trooper.droidTarget);
+        Assert.NotEmpty(trooper.listofShots);
+
+        cover = game.trooperManager[0].whichOne[1];
+        trooper.alive = false;
+        game.Step();
+        Assert.Equal(TrooperAssignment.still, game.trooperManager[0].troopersAssignment[1]);
+        Assert.True(game.trooperManager[0].coverAvailable[game.trooperManager[0].totalCover.IndexOf(cover)]);
+    }
+
+    static Vector2 Location(Trooper trooper) => new Vector2(trooper.trooperLocation[0], trooper.trooperLocation[1]);
 }
