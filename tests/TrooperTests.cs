@@ -65,5 +65,22 @@ public class TrooperTests
         Assert.True(game.trooperManager[0].coverAvailable[game.trooperManager[0].totalCover.IndexOf(cover)]);
     }
 
+    [Fact]
+    public void TroopersBeyond750PxOfCoverSearchAndTwoTroopersNeverShareCover()
+    {
+        game.Restart();
+        TrooperManager manager = game.trooperManager[0];
+        Assert.All(manager.troopersAssignment.Skip(1), assignment => Assert.Equal(TrooperAssignment.search, assignment));
+
+        Rectangle cover = game.terrain[0].wallRectangles[manager.totalCover[0]];
+        foreach (Trooper trooper in game.trooperList.Skip(1).Take(2))
+            trooper.trooperLocation = new float[] { cover.X, cover.Bottom + 100 };
+        manager.Update(frame);
+        Assert.Equal(TrooperAssignment.cover, manager.troopersAssignment[1]);
+        Assert.Equal(TrooperAssignment.cover, manager.troopersAssignment[2]);
+        Assert.NotEqual(manager.whichOne[1], manager.whichOne[2]);
+        Assert.Equal(2, manager.coverAvailable.Count(free => !free));
+    }
+
     static Vector2 Location(Trooper trooper) => new Vector2(trooper.trooperLocation[0], trooper.trooperLocation[1]);
 }
