@@ -80,4 +80,18 @@ public class DroidTests
         Assert.True(fired);
         Assert.Equal(stop, droid.droidLocation);
     }
+
+    [Fact]
+    public void TroopersBeyond4000PxAreNotHuntedAndTrooper0IsTheFallback()
+    {
+        game.Restart();
+        Droid droid = game.droidList[0];
+        droid.droidLocation = new float[] { 800, 450 - 4500 };
+        game.trooperList[7].trooperLocation = new float[] { 800, 450 - 4500 + 4050 };
+        droid.Update(frame);
+        Assert.Equal(0, droid.trooperTarget);
+        game.trooperList[7].trooperLocation[1] -= 100;
+        droid.Update(frame);
+        Assert.Equal(7, droid.trooperTarget);
+    }
 }
