@@ -24,6 +24,16 @@ public class TestGame : Game1
 
     /// <summary>One Game1.Update, with the display's own keyboard and mouse.</summary>
     public void Step() => Update(new GameTime());
+
+    /// <summary>Fires a bolt as its shooter does and lets it fly until it is done, for at most 30 updates.</summary>
+    public Shot Fire(WhoIsShooting who, float x, float y, float rotation, bool standing)
+    {
+        Shot bolt = new Shot(this, who, x, y, rotation, standing, false);
+        bolt.PlacetoGo(rotation, 0, 0);
+        for (int i = 0; i < 30 && !bolt.done; i++)
+            bolt.Update(new GameTime());
+        return bolt;
+    }
 }
 
 /// <summary>Starts the game as Program does, on the display, and runs its first frame.</summary>

@@ -94,10 +94,7 @@ public class PlayerTests
 
         foreach (bool standing in new[] { true, false })
         {
-            Shot bolt = new Shot(game, WhoIsShooting.spiderDroid, 800, 150, -MathHelper.PiOver2, standing, false);
-            bolt.PlacetoGo(-MathHelper.PiOver2, 0, 0);
-            for (int i = 0; i < 30 && !bolt.done; i++)
-                bolt.Update(frame);
+            game.Fire(WhoIsShooting.spiderDroid, 800, 150, -MathHelper.PiOver2, standing);
             Assert.Equal(standing, player.alive);
         }
     }

@@ -34,10 +34,7 @@ public class ShotTests
         Droid droid = game.droidList[0];
         droid.droidLocation = new float[] { 800, 150 };
         droid.Update(frame);
-        Shot bolt = new Shot(game, WhoIsShooting.cloneTrooper, 800, 450, MathHelper.PiOver2, true, false);
-        bolt.PlacetoGo(MathHelper.PiOver2, 0, 0);
-        for (int i = 0; i < 30 && !bolt.done; i++)
-            bolt.Update(frame);
+        game.Fire(WhoIsShooting.cloneTrooper, 800, 450, MathHelper.PiOver2, true);
         Assert.Equal(15 - 0.2f, droid.health, 3);
     }
 }
