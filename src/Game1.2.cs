@@ -265,7 +265,7 @@ namespace Final_Saber
                     }
                     // targetedFor counts consecutive frames spent on the same trooper, so it
                     // restarts whenever the target changes. DroidManager bans the target once this
-                    // count passes 300.
+                    // count passes 300, and restarts the count.
                     if (trooperTarget != tempIndex)
                         targetedFor = 0;
                     trooperTarget = tempIndex;
@@ -609,6 +609,7 @@ namespace Final_Saber
                 {
                     mainGame.droidList[i].bannedFrom.Add(mainGame.droidList[i].trooperTarget);
                     mainGame.droidList[i].beenSince.Add(0);
+                    mainGame.droidList[i].targetedFor = 0;
                 }
                 //First we assess how many troopers are left alive.
                 //We remove them from the banned list if they have been in the banned list for too long,

@@ -56,6 +56,23 @@ public class DroidTests
     }
 
     [Fact]
+    public void ABanOnTheFallbackTrooper0IsAddedOnceAndLifted()
+    {
+        game.Restart();
+        Droid droid = game.droidList[0];
+        droid.droidLocation = new float[] { 800, 450 - 4500 };
+        droid.Update(frame);
+        Assert.Equal(0, droid.trooperTarget);
+        droid.targetedFor = 301;
+        for (int i = 0; i < 152; i++)
+        {
+            game.droidManager[0].Update(frame);
+            droid.Update(frame);
+        }
+        Assert.Empty(droid.bannedFrom);
+    }
+
+    [Fact]
     public void ADroidWalksToTheNearestLiveTrooperStopsWithin400AndFires()
     {
         game.Restart();
