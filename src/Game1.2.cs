@@ -396,6 +396,7 @@ namespace Final_Saber
                 if (listofShots[i].done == true)
                 {
                     listofShots.Remove(listofShots[i]);
+                    i--;
                 }
             }
 
@@ -633,6 +634,7 @@ namespace Final_Saber
                         // must be kept the same length and order.
                         mainGame.droidList[i].beenSince.RemoveAt(j);
                         mainGame.droidList[i].bannedFrom.RemoveAt(j);
+                        j--;
                     }
                 }
             }

@@ -627,7 +627,10 @@ namespace Final_Saber
             {
                 listofShots[i].Update(gameTime);
                 if (listofShots[i].done)
+                {
                     listofShots.Remove(listofShots[i]);
+                    i--;
+                }
             }
         }
 
