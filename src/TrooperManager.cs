@@ -150,6 +150,7 @@ namespace Final_Saber
                                         }
                                     }
                                     coverAvailable[index] = false;
+                                    break;
                                 }
                             }
                         }
