@@ -144,6 +144,8 @@ namespace Final_Saber
 
         protected override void LoadContent()
         {
+            // A restart runs base.Initialize, and so this, again: the old batch is released first.
+            if (spriteBatch != null) spriteBatch.Dispose();
             spriteBatch = new SpriteBatch(GraphicsDevice);
         }
 
