@@ -501,8 +501,8 @@ namespace Final_Saber
         public void Update(GameTime gameTime)
         {
             //Just a basic update for the frames per second.
-            shotLocation[0] += (int)velocity[0];
-            shotLocation[1] += (int)velocity[1];
+            shotLocation[0] += velocity[0];
+            shotLocation[1] += velocity[1];
             // The bolt's hit box is a single pixel at its location.
             shotRectangle = new Rectangle((int)shotLocation[0], (int)shotLocation[1], 1, 1);
             if (whoIsShooting == WhoIsShooting.cloneTrooper)
