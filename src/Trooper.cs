@@ -382,9 +382,9 @@ namespace Final_Saber
                                 yWayPoint = trooperLocation[1] - mainGame.droidList[droidTarget].droidLocation[1];
                                 trooperRotation = (float)Math.Atan2(yWayPoint, xWayPoint);
                             }
-                            // Any droid shot overlapping this 200 by 200 area counts as incoming
-                            // fire.
-                            Rectangle safeZone = new Rectangle((int)trooperLocation[0] - 150, (int)trooperLocation[1] - 150, 200, 200);
+                            // Any droid shot overlapping this 300 by 300 area, centred on the
+                            // trooper, counts as incoming fire.
+                            Rectangle safeZone = new Rectangle((int)trooperLocation[0] - 150, (int)trooperLocation[1] - 150, 300, 300);
                             bool Shotsfired = false;
                             for (int i = 0; i < mainGame.droidList.Count(); i++)
                             {
