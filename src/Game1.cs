@@ -46,7 +46,8 @@ namespace Final_Saber
             graphics.PreferredBackBufferWidth = 1600;
             graphics.PreferredBackBufferHeight = 900;
             // The level starts fullscreen. Initialize reads IsFullScreen to choose the terrain
-            // offset and the trooper spacing, so this has to be set before Initialize runs.
+            // offset and the troopers' start position, so this has to be set before Initialize
+            // runs.
             graphics.IsFullScreen = true;
             graphics.ApplyChanges();
             IsFixedTimeStep = true;
@@ -60,66 +61,66 @@ namespace Final_Saber
             screenWidth = graphics.PreferredBackBufferWidth;
             screenHeight = graphics.PreferredBackBufferHeight;
 
-            int closeness = 0, distance = 0;
-            // The terrain offset and the closeness and distance values given to each Trooper
+            int startX = 0, startY = 0;
+            // The terrain offset and the start position given to each Trooper, the screen centre,
             // follow the display mode at the moment Initialize runs. That includes a restart after
             // pressing O or P.
             if (graphics.IsFullScreen)
             {
                 terrain.Add(new Terrain(this, -420, -2360));
-                closeness = 800;
-                distance = 450;
+                startX = 800;
+                startY = 450;
             }
             else
             {
                 terrain.Add(new Terrain(this, -820, -2463));
-                closeness = 400;
-                distance = 350;
+                startX = 400;
+                startY = 350;
             }
 
             // The player is added first, so it is always index 0 and is updated before any AI
             // trooper. Each id passed is the trooper's list position, which TrooperManager relies
             // on for its parallel lists.
-            trooperList.Add(new Trooper(this, true, trooperList.Count(), closeness, distance)); // makes the player trooper
+            trooperList.Add(new Trooper(this, true, trooperList.Count(), startX, startY)); // makes the player trooper
             //creates the AI controlled troopers
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             // These offsets are applied after construction and are relative to the position the
             // Trooper constructor sets. Several troopers get the same offset and start on the same
             // spot.
             trooperList[trooperList.Count() - 1].trooperLocation[1] += 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] += 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100;
 
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] += 100; trooperList[trooperList.Count() - 1].trooperLocation[1] += 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100; trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100; trooperList[trooperList.Count() - 1].trooperLocation[1] += 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] += 100; trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100; trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100; trooperList[trooperList.Count() - 1].trooperLocation[1] += 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] += 100; trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100; trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100; trooperList[trooperList.Count() - 1].trooperLocation[1] += 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] += 100; trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
 
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100; trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] -= 100; trooperList[trooperList.Count() - 1].trooperLocation[1] += 100;
-            trooperList.Add(new Trooper(this, false, trooperList.Count(), closeness, distance));
+            trooperList.Add(new Trooper(this, false, trooperList.Count(), startX, startY));
             trooperList[trooperList.Count() - 1].trooperLocation[0] += 100; trooperList[trooperList.Count() - 1].trooperLocation[1] -= 100;
 
             //sets up the initial droids
