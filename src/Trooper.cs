@@ -282,14 +282,14 @@ namespace Final_Saber
                 else //AI movement
                 {
                     
-                    // instanceNumber indexes the manager's assignment and whichOne arrays.
-                    // whichOne holds an index into the first terrain's wall list.
+                    // instanceNumber indexes the manager's assignment and coverWall arrays.
+                    // coverWall holds an index into the first terrain's wall list.
                     if (mainGame.trooperManager[0].troopersAssignment[instanceNumber] == TrooperAssignment.cover) //if the assignment is cover
                     {
                         // The cover point is the bottom-centre of the assigned wall. For example,
                         // a wall at (200, 100) sized 80 by 40 gives (240, 140).
-                        float testX = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].whichOne[instanceNumber]].X + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].whichOne[instanceNumber]].Width / 2;
-                        float testY = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].whichOne[instanceNumber]].Y + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].whichOne[instanceNumber]].Height;
+                        float testX = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].X + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Width / 2;
+                        float testY = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Y + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Height;
                         float xDistance = trooperLocation[0] - testX;
                         float yDistance = trooperLocation[1] - testY;
 
@@ -613,9 +613,9 @@ namespace Final_Saber
                         mainGame.trooperManager[0].troopersAssignment[instanceNumber] = TrooperAssignment.still; // now stand by mode
                         for (int i = 0; i < mainGame.trooperManager[0].totalCover.Count(); i++)
                         {
-                            // whichOne holds the same wall index as totalCover, which is how the
+                            // coverWall holds the same wall index as totalCover, which is how the
                             // matching slot is found.
-                            if (mainGame.trooperManager[0].whichOne[instanceNumber] == mainGame.trooperManager[0].totalCover[i])
+                            if (mainGame.trooperManager[0].coverWall[instanceNumber] == mainGame.trooperManager[0].totalCover[i])
                                 mainGame.trooperManager[0].coverAvailable[i] = true;
                         }
                         // Remove it from the manager's stuff and set stand by mode

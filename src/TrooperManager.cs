@@ -11,9 +11,9 @@ using Microsoft.Xna.Framework.Media;
 namespace Final_Saber
 {
     /// <summary>
-    /// Assigns cover to the AI troopers. troopersAssignment and whichOne are indexed by position in
-    /// mainGame.trooperList, so that list must not change order or size while this manager exists.
-    /// A restart builds a new manager.
+    /// Assigns cover to the AI troopers. troopersAssignment and coverWall are indexed by position
+    /// in mainGame.trooperList, so that list must not change order or size while this manager
+    /// exists. A restart builds a new manager.
     /// </summary>
     public class TrooperManager
     {
@@ -29,7 +29,7 @@ namespace Final_Saber
         /// <summary>
         /// keeps track of all the indexes of what cover each AI soldier has
         /// </summary>
-        public List<int> whichOne = new List<int>(), totalCover = new List<int>();
+        public List<int> coverWall = new List<int>(), totalCover = new List<int>();
         /// <summary>
         /// keeps track of which wall are available for cover
         /// </summary>
@@ -45,7 +45,7 @@ namespace Final_Saber
             for(int i=0; i<mainGame.trooperList.Count(); i++)
             {
                 troopersAssignment.Add(TrooperAssignment.still);
-                whichOne.Add(0);
+                coverWall.Add(0);
             }
             firstTime = true;
             timeRunning = 0;
@@ -109,7 +109,7 @@ namespace Final_Saber
                             // processed.
                             troopersAssignment[i] = TrooperAssignment.cover;
                             coverAvailable[closest] = false;
-                            whichOne[i] = totalCover[closest];
+                            coverWall[i] = totalCover[closest];
                         }
                     }
                     else if (troopersAssignment[i] == TrooperAssignment.cover) //calculates if the trooper should move off of the cover they are currently on
@@ -125,25 +125,25 @@ namespace Final_Saber
                             {
                                 // A smaller Y is further toward the droids, which start at
                                 // negative Y, so troopers only ever move forward.
-                                if(coverAvailable[j] && mainGame.terrain[0].wallRectangles[whichOne[i]].Y > mainGame.terrain[0].wallRectangles[totalCover[j]].Y)
+                                if(coverAvailable[j] && mainGame.terrain[0].wallRectangles[coverWall[i]].Y > mainGame.terrain[0].wallRectangles[totalCover[j]].Y)
                                 {
-                                    // whichOne holds a wall index, so its position in totalCover
+                                    // coverWall holds a wall index, so its position in totalCover
                                     // is searched for to reach the matching coverAvailable slot.
                                     // The old cover is freed before the new one is claimed.
                                     int index=0;
                                     for(int k = 0; k<totalCover.Count(); k++)
                                     {
-                                        if (whichOne[i] == totalCover[k])
+                                        if (coverWall[i] == totalCover[k])
                                         {
                                             index = k;
                                             break;
                                         }
                                     }
                                     coverAvailable[index]=true;
-                                    whichOne[i] = totalCover[j];
+                                    coverWall[i] = totalCover[j];
                                     for (int k = 0; k < totalCover.Count(); k++)
                                     {
-                                        if (whichOne[i] == totalCover[k])
+                                        if (coverWall[i] == totalCover[k])
                                         {
                                             index = k;
                                             break;

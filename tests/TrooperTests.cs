@@ -19,7 +19,7 @@ public class TrooperTests
         game.trooperList[1].trooperLocation[1] = cover.Bottom + 100;
         game.trooperManager[0].Update(frame);
         Assert.Equal(TrooperAssignment.cover, game.trooperManager[0].troopersAssignment[1]);
-        return game.trooperManager[0].whichOne[1];
+        return game.trooperManager[0].coverWall[1];
     }
 
     [Fact]
@@ -28,17 +28,17 @@ public class TrooperTests
         int cover = CoverTrooperOne();
         game.trooperList[1].timeCovered = 150;
         game.trooperManager[0].Update(frame);
-        Assert.NotEqual(cover, game.trooperManager[0].whichOne[1]);
+        Assert.NotEqual(cover, game.trooperManager[0].coverWall[1]);
 
         cover = CoverTrooperOne();
         game.trooperList[2].droidTarget = 0;
         game.trooperManager[0].Update(frame);
         game.trooperList[1].timeCovered = 150;
         game.trooperManager[0].Update(frame);
-        Assert.Equal(cover, game.trooperManager[0].whichOne[1]);
+        Assert.Equal(cover, game.trooperManager[0].coverWall[1]);
         game.trooperList[1].timeCovered = 900;
         game.trooperManager[0].Update(frame);
-        Assert.NotEqual(cover, game.trooperManager[0].whichOne[1]);
+        Assert.NotEqual(cover, game.trooperManager[0].coverWall[1]);
     }
 
     [Fact]
@@ -58,7 +58,7 @@ public class TrooperTests
         Assert.Equal(0, trooper.droidTarget);
         Assert.NotEmpty(trooper.listofShots);
 
-        cover = game.trooperManager[0].whichOne[1];
+        cover = game.trooperManager[0].coverWall[1];
         trooper.alive = false;
         game.Step();
         Assert.Equal(TrooperAssignment.still, game.trooperManager[0].troopersAssignment[1]);
@@ -78,7 +78,7 @@ public class TrooperTests
         manager.Update(frame);
         Assert.Equal(TrooperAssignment.cover, manager.troopersAssignment[1]);
         Assert.Equal(TrooperAssignment.cover, manager.troopersAssignment[2]);
-        Assert.NotEqual(manager.whichOne[1], manager.whichOne[2]);
+        Assert.NotEqual(manager.coverWall[1], manager.coverWall[2]);
         Assert.Equal(2, manager.coverAvailable.Count(free => !free));
     }
 
