@@ -30,7 +30,7 @@ namespace Final_Saber
         private int timeforNextShot;
         private int timeSinceDrawn = 0;
         private int timetoWait = 2;
-        private int timeforeRotation = 120;
+        private int timeforRotation = 120;
         private int timeStanding = 0;
         private int standingLimit = 0;
         public int timeCovered = 0;
@@ -115,11 +115,11 @@ namespace Final_Saber
                 Vector2 trooperVector = new Vector2(trooperLocation[0], trooperLocation[1]);
                 foreach (Trooper trooper in mainGame.trooperList)
                 {
-                    Vector2 testVector = new Vector2(trooper.trooperLocation[0], trooper.trooperLocation[1]);
-                    float testDouble = Vector2.Distance(trooperVector, testVector);
+                    Vector2 mateVector = new Vector2(trooper.trooperLocation[0], trooper.trooperLocation[1]);
+                    float mateDistance = Vector2.Distance(trooperVector, mateVector);
                     // The playerControlled test skips the player's own entry, so only squad mates
                     // count.
-                    if (testDouble < 100 && !trooper.playerControlled) 
+                    if (mateDistance < 100 && !trooper.playerControlled) 
                     {
                         troopersClose = true;
                         break;
@@ -288,27 +288,27 @@ namespace Final_Saber
                     {
                         // The cover point is the bottom-centre of the assigned wall. For example,
                         // a wall at (200, 100) sized 80 by 40 gives (240, 140).
-                        float testX = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].X + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Width / 2;
-                        float testY = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Y + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Height;
-                        float xDistance = trooperLocation[0] - testX;
-                        float yDistance = trooperLocation[1] - testY;
+                        float coverX = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].X + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Width / 2;
+                        float coverY = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Y + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Height;
+                        float xDistance = trooperLocation[0] - coverX;
+                        float yDistance = trooperLocation[1] - coverY;
 
                         float xWayPoint = 0, yWayPoint = 0;
 
                         Vector2 trooperVector = new Vector2(trooperLocation[0], trooperLocation[1]);
-                        Vector2 testVector = new Vector2(testX, testY);
+                        Vector2 coverVector = new Vector2(coverX, coverY);
 
-                        float testDouble = Vector2.Distance(testVector, trooperVector);
+                        float coverDistance = Vector2.Distance(coverVector, trooperVector);
 
                         // Being within 50 px of the cover point counts as in position.
-                        if (testDouble >= 50) //if the trooper isn't positiionned correctly
+                        if (coverDistance >= 50) //if the trooper isn't positiionned correctly
                         {
                             timeCovered = 0;
                             // On the first update out of position only the cover point is queued.
                             // The heading turns toward it from the next update on.
                             if (wayPoints.Count() <= 0)
                             {
-                                wayPoints.Add(new FloatVector(testX, testY));
+                                wayPoints.Add(new FloatVector(coverX, coverY));
                             }
                             else
                             {
@@ -449,11 +449,11 @@ namespace Final_Saber
                         Random random = new Random();
                         // Every 120 updates the heading turns 0.2 rad one way or the other at
                         // random.
-                        timeforeRotation--;
-                        if (timeforeRotation <= 0)
+                        timeforRotation--;
+                        if (timeforRotation <= 0)
                         {
                             random = new Random();
-                            timeforeRotation = 120;
+                            timeforRotation = 120;
                             int turningDirection = random.Next(2);
                             if (turningDirection == 0)
                                 trooperRotation += 0.2f;
