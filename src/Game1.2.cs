@@ -413,7 +413,7 @@ namespace Final_Saber
             int height = droidImage.Height / rows;
             // currentFrame maps to a cell of the atlas. For example, frame 13 with 10 columns
             // gives row 1, column 3.
-            int row = (int)((float)currentFrame / (float)columns);
+            int row = currentFrame / columns;
             int column = currentFrame % columns;
 
             Vector2 droidDrawOrigin = new Vector2(191, 164);
@@ -477,13 +477,13 @@ namespace Final_Saber
                 //Unfortunately, I couldn't figure out how to generate random numbers between (-1 and 1), or other values with decimals and negatives
                 //So if the random values comes out to be 0,1, then its going to randomly choose to either go to the left or right of the mouse cursor.
                 if (randomSpread == 0)
-                    spreadValue = (float)0.1;
+                    spreadValue = 0.1f;
                 else if (randomSpread == 1)
-                    spreadValue = (float)0.2;
+                    spreadValue = 0.2f;
                 else if (randomSpread == 2)
-                    spreadValue = (float)0.3;
+                    spreadValue = 0.3f;
                 else if (randomSpread == 3 || randomSpread == 4)
-                    spreadValue = (float)0.15;
+                    spreadValue = 0.15f;
                 else if (randomSpread == 5)
                     spreadValue = 0;
 
@@ -534,10 +534,10 @@ namespace Final_Saber
                         this.done = true;
                         // With 15 health, a droid takes 75 ordinary trooper hits or 25 hits from
                         // the player.
-                        float damage = (float)0.2;
+                        float damage = 0.2f;
                         if (player)
                         {
-                            damage = (float)0.6;
+                            damage = 0.6f;
                         }
                         droid.health -= damage;
                         if (droid.health <= 0)

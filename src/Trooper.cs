@@ -290,8 +290,6 @@ namespace Final_Saber
                         // a wall at (200, 100) sized 80 by 40 gives (240, 140).
                         float coverX = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].X + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Width / 2;
                         float coverY = mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Y + mainGame.terrain[0].wallRectangles[mainGame.trooperManager[0].coverWall[instanceNumber]].Height;
-                        float xDistance = trooperLocation[0] - coverX;
-                        float yDistance = trooperLocation[1] - coverY;
 
                         float xWayPoint = 0, yWayPoint = 0;
 
@@ -446,13 +444,12 @@ namespace Final_Saber
                     }
                     else if (mainGame.trooperManager[0].troopersAssignment[instanceNumber] == TrooperAssignment.search) //assignment is to search for droids
                     {
-                        Random random = new Random();
                         // Every 120 updates the heading turns 0.2 rad one way or the other at
                         // random.
                         timeforRotation--;
                         if (timeforRotation <= 0)
                         {
-                            random = new Random();
+                            Random random = new Random();
                             timeforRotation = 120;
                             int turningDirection = random.Next(2);
                             if (turningDirection == 0)
@@ -460,12 +457,11 @@ namespace Final_Saber
                             else
                                 trooperRotation -= 0.2f;
                         }
-                        Vector2 velocityVector = new Vector2(0, 0);
                         // (1.2, 1.2) points at about 0.785 rad. Rotating it by rotation - 0.8 and
                         // negating it gives a step of about 1.7 px per update, almost straight
                         // opposite the heading. This matches the direction convention of the cover
                         // movement.
-                        velocityVector = velocityVector -  Vector2.Transform(new Vector2(1.2f, 1.2f), Matrix.CreateRotationZ(trooperRotation - .8f));
+                        Vector2 velocityVector = -Vector2.Transform(new Vector2(1.2f, 1.2f), Matrix.CreateRotationZ(trooperRotation - .8f));
 
                         trooperLocation[0] += velocityVector.X;
                         trooperLocation[1] += velocityVector.Y;
@@ -640,9 +636,8 @@ namespace Final_Saber
         /// </summary>
         public void FindSideways(float xLocation, float yLocation, float trooperRotation) // to find the vector perperndicular to the front of the trooper (to make him walk sideways)
         {
-            float flippedAngle = trooperRotation;
             Vector2 objectLocation = new Vector2((int)xLocation, (int)yLocation);
-            objectLocation += Vector2.Transform(new Vector2(0, 2), Matrix.CreateRotationZ(flippedAngle));
+            objectLocation += Vector2.Transform(new Vector2(0, 2), Matrix.CreateRotationZ(trooperRotation));
             sidewaysVelocity[0] = objectLocation.X - xLocation;
             sidewaysVelocity[1] = objectLocation.Y - yLocation;
         }
@@ -655,7 +650,7 @@ namespace Final_Saber
             // 20 is row 1, column 6.
             int width = trooperImage.Width / columns;
             int height = trooperImage.Height / rows;
-            int row = (int)((float)currentFrame / (float)columns);
+            int row = currentFrame / columns;
             int column = currentFrame % columns;
             Vector2 origin = new Vector2(138, 190);
 
